@@ -67,10 +67,11 @@ namespace CharacterWuseling
             {
                 
             
-                // The secondary shoot axis is not checked for release.
+                // Any of the four shoot inputs going up stops the weapon.
                 if ((_inputManager.ShootButton.State.CurrentState == MoreMountains.Tools.MMInput.ButtonStates.ButtonUp)
                     || ((_inputManager.ShootAxis == MoreMountains.Tools.MMInput.ButtonStates.ButtonUp)
-                    || (_inputManager.SecondaryShootButton.State.CurrentState == MoreMountains.Tools.MMInput.ButtonStates.ButtonUp)) 
+                    || (_inputManager.SecondaryShootButton.State.CurrentState == MoreMountains.Tools.MMInput.ButtonStates.ButtonUp)
+                    || (_inputManager.SecondaryShootAxis == MoreMountains.Tools.MMInput.ButtonStates.ButtonUp)) 
                 )
                 {
                     ShootStop();
@@ -79,12 +80,13 @@ namespace CharacterWuseling
 
         
             // While the weapon is between uses and no shoot axis is active, input is stopped if
-            // either button is off. The right stick stays exempt while it is past the threshold.
+            // both buttons are off. The right stick stays exempt while it is past the threshold.
             if (CurrentWeapon.WeaponState.CurrentState == Weapon.WeaponStates.WeaponDelayBetweenUses 
-                && _inputManager.ShootAxis == MoreMountains.Tools.MMInput.ButtonStates.Off)
+                && _inputManager.ShootAxis == MoreMountains.Tools.MMInput.ButtonStates.Off
+                && _inputManager.SecondaryShootAxis == MoreMountains.Tools.MMInput.ButtonStates.Off)
             {
                 if ((_inputManager.ShootButton.State.CurrentState == MoreMountains.Tools.MMInput.ButtonStates.Off)
-                    || _inputManager.SecondaryShootButton.State.CurrentState == MoreMountains.Tools.MMInput.ButtonStates.Off)
+                    && _inputManager.SecondaryShootButton.State.CurrentState == MoreMountains.Tools.MMInput.ButtonStates.Off)
                 {
                     if (!UseSecondaryAxisThresholdToShoot ||
                         !(_inputManager.SecondaryMovement.magnitude > _inputManager.Threshold.magnitude))
