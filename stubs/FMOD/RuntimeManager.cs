@@ -59,6 +59,6 @@ namespace FMOD.Studio
         public void release() { }
 
         void Log(string what) =>
-            System.Console.WriteLine($"FMOD {what} {Path} at {Position} {string.Join(", ", Parameters.Select(p => $"{p.Key}={p.Value}"))}");
+            System.Console.WriteLine($"FMOD {what} {Path} at {Position}" + string.Concat(Parameters.Select(p => $", {p.Key}={p.Value}")));
     }
 }
