@@ -47,7 +47,7 @@ namespace MoreMountains.TopDownEngine
     /// <summary>A weapon whose state shows what its handler last asked of it.</summary>
     public class Weapon : MonoBehaviour
     {
-        public enum TriggerModes { SemiAuto, Auto }
+        public enum TriggerModes { Auto }
         public enum WeaponStates { WeaponIdle, WeaponUse, WeaponDelayBetweenUses, WeaponStop, WeaponReload }
 
         public TriggerModes TriggerMode = TriggerModes.Auto;
