@@ -38,7 +38,7 @@ public class TeleporterTests : SceneTest
     }
 
     [Fact]
-    public void APlayerCanGoAgainOnceItHasLeftTheArrivalEndButOtherCharactersStay()
+    public void APlayerCanGoAgainOnceItHasLeftTheArrivalEndButOtherCharactersObjectsAndAnUnpairedEndKeepTheirPlace()
     {
         Ground();
         TeleporterPair pair = Teleporters(new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Color(0, 1, 0));
@@ -55,5 +55,13 @@ public class TeleporterTests : SceneTest
         bot.transform.position = new Vector3(10, 0, 0);
         Run(2);
         Assert.Equal((10f, 0f), (bot.transform.position.x, bot.transform.position.z));
+        GameObject crate = Make("Crate", new Vector3(10, 0, 0));
+        Sphere(crate, 0.5f);
+        Teleporter("Unpaired", new Vector3(0, 0, 20));
+        red.transform.position = new Vector3(0, 0, 20);
+        Run(2);
+        Assert.Equal((10f, 0f, 0f, 20f), (crate.transform.position.x, crate.transform.position.z, red.transform.position.x, red.transform.position.z));
+        red.transform.position = new Vector3(0, 0, 30);
+        Run(1);
     }
 }

@@ -63,9 +63,8 @@ namespace WuselTeleporter
         void OnTriggerEnter(Collider other)
         {
             Character character = other.GetComponent<Character>();
-            // Only player characters teleport. Colliders without a Character component are not
-            // filtered out here.
-            if (character != null && character.CharacterType != Character.CharacterTypes.Player)
+            // Only player characters teleport; colliders without a Character component stay too.
+            if (character == null || character.CharacterType != Character.CharacterTypes.Player)
             {
                 return;
             }
@@ -78,7 +77,7 @@ namespace WuselTeleporter
             
             // Happens on arrival: the source end added the collider before teleporting, and this
             // end has just added it.
-            if (ignoreList.Contains(other.transform) && pairedTeleporter.ignoreList.Contains(other.transform))
+            if (pairedTeleporter != null && ignoreList.Contains(other.transform) && pairedTeleporter.ignoreList.Contains(other.transform))
             {
                 return;
             }
@@ -90,7 +89,7 @@ namespace WuselTeleporter
         {
             // Both lists are cleared together only after the arrival trigger is left, so the
             // collider can teleport again on its next entry.
-            if (ignoreList.Contains(other.transform) && pairedTeleporter.ignoreList.Contains(other.transform))
+            if (pairedTeleporter != null && ignoreList.Contains(other.transform) && pairedTeleporter.ignoreList.Contains(other.transform))
             {
                 ignoreList.Remove(other.transform);
                 pairedTeleporter.ignoreList.Remove(other.transform);
