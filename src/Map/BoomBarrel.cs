@@ -57,6 +57,7 @@ namespace Map
         public MMFeedbacks explosionFeedbacks;
 
         private bool _timerStarted;
+        private bool _exploded;
 
         void Update()
         {
@@ -82,7 +83,7 @@ namespace Map
         {
             // Early detonation needs the fuse already running; a touch alone never primes a
             // barrel.
-            if((state == BarrelState.Primed || state == BarrelState.ShortPrimed) && _timerStarted)
+            if((state == BarrelState.Primed || state == BarrelState.ShortPrimed) && _timerStarted && !_exploded)
             {
                 if (targetLayerMask.MMContains(other.gameObject) && !excludedLayerMask.MMContains(other.gameObject))
                 {
@@ -112,6 +113,8 @@ namespace Map
 
         void Explode()
         {
+            // Destroy waits for the end of the frame, so a later contact must not explode it again.
+            _exploded = true;
             explosionFeedbacks?.PlayFeedbacks();
             Instantiate(explosionFX, transform.position, transform.rotation);
 
