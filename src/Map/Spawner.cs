@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Unity.Mathematics;
 using UnityEngine;
 using MoreMountains.Feedbacks;
 
@@ -61,9 +60,7 @@ namespace Map
         {
             _crRunning = true;
             yield return new WaitForSeconds(spawnTime);
-            // Unity.Mathematics quaternion.identity is implicitly converted to a UnityEngine
-            // Quaternion here.
-            spawnInstance = Instantiate(itemPrefab, spawnTransform.position, quaternion.identity);
+            spawnInstance = Instantiate(itemPrefab, spawnTransform.position, Quaternion.identity);
             _crRunning = false;
         }
     }

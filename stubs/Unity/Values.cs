@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine, Unity.Mathematics): the value types the scripts and their hosts use.
+// Stand-in for Unity (UnityEngine): the value types the scripts and their hosts use.
 using System;
 
 namespace UnityEngine
@@ -95,17 +95,4 @@ namespace UnityEngine
     public enum KeyCode { Escape, M }
 
     public enum ForceMode { Impulse }
-}
-
-namespace Unity.Mathematics
-{
-#pragma warning disable CS8981 // the lower-case name is Unity.Mathematics' own
-    public struct quaternion
-    {
-        public float x, y, z, w;
-
-        public static quaternion identity => new quaternion { w = 1 };
-
-        public static implicit operator UnityEngine.Quaternion(quaternion q) => new UnityEngine.Quaternion(q.x, q.y, q.z, q.w);
-    }
 }
