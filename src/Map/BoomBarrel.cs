@@ -92,7 +92,7 @@ namespace Map
                     Explode();
                 }
             }
-            else if (other.gameObject.TryGetComponent<BoomBarrel>(out BoomBarrel barrel) && !_timerStarted)
+            else if (other.gameObject.TryGetComponent<BoomBarrel>(out _) && !_timerStarted)
             {
                 state = BarrelState.ShortPrimed;
             }

@@ -73,7 +73,7 @@ namespace RubberLink
 
             _payloadInstance.transform.parent = other.transform;
 
-            _payloadInstance.transform.localPosition = localPoint; ;
+            _payloadInstance.transform.localPosition = localPoint;
 
 
             OnDeliveredNotification?.Invoke(_payloadInstance);

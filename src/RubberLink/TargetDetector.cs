@@ -57,7 +57,7 @@ namespace RubberLink
                 }
                 if (TryGetTarget3D(angle, position, direction, maxDistance, targetObstacleMask, obstacle, out hitInfo))
                 {
-                    if (excludedColliders != null && excludedColliders?.Count != 0 && excludedColliders.Contains(hitInfo.collider)) continue;
+                    if (excludedColliders != null && excludedColliders.Count != 0 && excludedColliders.Contains(hitInfo.collider)) continue;
                     return hitInfo.collider;
                 }
             }
@@ -108,7 +108,7 @@ namespace RubberLink
                 }
                 if (TryGetTarget2D(angle, position, direction, maxDistance, targetObstacleMask, obstacle, out hitInfo))
                 {
-                    if (excludedColliders != null && excludedColliders.Count != 0 && excludedColliders?.Contains(hitInfo.collider) == true) continue;
+                    if (excludedColliders != null && excludedColliders.Count != 0 && excludedColliders.Contains(hitInfo.collider)) continue;
                     return hitInfo.collider;
                 }
             }
