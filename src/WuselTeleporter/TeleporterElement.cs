@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MoreMountains.Feedbacks;
 using MoreMountains.TopDownEngine;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace WuselTeleporter
 {

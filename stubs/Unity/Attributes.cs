@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine, UnityEngine.Events, UnityEngine.Serialization): inspector
+// Stand-in for Unity (UnityEngine, UnityEngine.Events): inspector
 // attributes, which do nothing here, and UnityEvent.
 using System;
 using System.Collections.Generic;
@@ -33,9 +33,4 @@ namespace UnityEngine.Events
             foreach (UnityAction<T0> listener in _listeners.ToArray()) listener(arg0);
         }
     }
-}
-
-namespace UnityEngine.Serialization
-{
-    public class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
 }
